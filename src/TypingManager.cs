@@ -242,12 +242,12 @@ public class TypingManager : MonoBehaviour
                 {
                     //If no meteor exists, spawn new word
                     streakLength++;
-                    // The argument is ignored by UpdatePromptDisplay.
-                    UpdatePromptDisplay(3);
-
                     typingAudio.PlayOneShot(correctSound);
                     // Worth 100 points per letter, so a 5-letter word gives 500.
                     CustomEvent.Trigger(score, "UpdateScore", currentWord.Length * 100);
+
+                    // The argument is ignored by UpdatePromptDisplay.
+                    UpdatePromptDisplay(3);
                 }
             }
         }
@@ -339,8 +339,8 @@ public class TypingManager : MonoBehaviour
         //Award Points
         streakLength++;
         typingAudio.PlayOneShot(correctSound);
-        // Score is based on the current regular word's length, not on the power-up word.
-        CustomEvent.Trigger(score, "UpdateScore", currentWord.Length * 100);
+        // Worth 100 points per letter of the power-up word.
+        CustomEvent.Trigger(score, "UpdateScore", powerUpWord.Length * 100);
         //Remove UI
         powerUpTextPrompt.text = "";
         textEntry.text = "";

@@ -143,8 +143,7 @@ public class WaveManager : MonoBehaviour
     //Code for spawning random waves with set powerups
     public void OldSpawnRandomWave(int numEnemies, bool isBossWave, int powerUps)
     {
-        // Uses <=, so this spawns numEnemies plus one, and on a boss wave one boss per loop.
-        for (int i = 0; i <= numEnemies; i++)
+        for (int i = 0; i < numEnemies; i++)
         {
             int randType = Random.Range(0, 3);
             if (randType == 0)
@@ -159,11 +158,11 @@ public class WaveManager : MonoBehaviour
             {
                 Instantiate(bigEnemy, new Vector3(Random.Range(-10, 10), Random.Range(8.6f, 13), 1), bigEnemy.transform.rotation);
             }
+        }
 
-            if (isBossWave == true)
-            {
-                Instantiate(bossEnemy, bossEnemy.transform.position, bossEnemy.transform.rotation);
-            }
+        if (isBossWave == true)
+        {
+            Instantiate(bossEnemy, bossEnemy.transform.position, bossEnemy.transform.rotation);
         }
     }
     
