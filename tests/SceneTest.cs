@@ -26,6 +26,8 @@ public abstract class SceneTest : IDisposable
     }
 
     protected string[] Lines => output.ToString().Split(Environment.NewLine);
+    /// <summary>The index that the next line printed will have in Lines.</summary>
+    protected int Mark => Lines.Length - 1;
 
     protected static void Type(string keys)
     {
