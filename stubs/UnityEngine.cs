@@ -148,7 +148,6 @@ namespace UnityEngine
             T component = new T { gameObject = this };
             if (component is Transform && components.Count > 0)
             {
-                component.transform.position = transform.position;
                 components[0] = component;
             }
             else
@@ -339,7 +338,7 @@ namespace UnityEngine
         }
 
         public static bool GetKeyDown(string name) => key == name;
-        public static bool GetKeyDown(KeyCode code) => code == KeyCode.Space && key == "space";
+        public static bool GetKeyDown(KeyCode code) => code.ToString().ToLowerInvariant() == key;
     }
 
     public static class Time
@@ -369,7 +368,8 @@ namespace UnityEngine
         /// <summary>The maximum is included.</summary>
         public static float Range(float minInclusive, float maxInclusive)
         {
-            return Math.Min(maxInclusive, minInclusive + (float)random.NextDouble() * (maxInclusive - minInclusive));
+            float t = random.Next(1 << 24) / (float)((1 << 24) - 1);
+            return minInclusive + t * (maxInclusive - minInclusive);
         }
     }
 
