@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
@@ -8,32 +9,24 @@ public static class Host
 {
     public const float FrameLength = 1f / 30;
 
+    static readonly Dictionary<ConsoleKey, string> keyNames = new Dictionary<ConsoleKey, string>
+    {
+        [ConsoleKey.Enter] = "return",
+        [ConsoleKey.Backspace] = "backspace",
+        [ConsoleKey.Delete] = "delete",
+        [ConsoleKey.Escape] = "escape",
+        [ConsoleKey.Spacebar] = "space"
+    };
+
     /// <summary>Runs one frame with the key pressed in it, or none.</summary>
     public static void Frame(ConsoleKeyInfo? key)
     {
-        switch (key?.Key)
+        if (key is ConsoleKeyInfo pressed)
         {
-            case null:
-                break;
-            case ConsoleKey.Enter:
-                Input.Press("return", "");
-                break;
-            case ConsoleKey.Backspace:
-                Input.Press("backspace", "");
-                break;
-            case ConsoleKey.Delete:
-                Input.Press("delete", "");
-                break;
-            case ConsoleKey.Escape:
-                Input.Press("escape", "");
-                break;
-            case ConsoleKey.Spacebar:
-                Input.Press("space", " ");
-                break;
-            default:
-                char typed = key.Value.KeyChar;
-                if (!char.IsControl(typed)) Input.Press(char.ToLowerInvariant(typed).ToString(), typed.ToString());
-                break;
+            // Only a printable character types text: a space does, Enter and the others don't.
+            string text = char.IsControl(pressed.KeyChar) ? "" : pressed.KeyChar.ToString();
+            if (keyNames.TryGetValue(pressed.Key, out string name)) Input.Press(name, text);
+            else if (text != "") Input.Press(text.ToLowerInvariant(), text);
         }
         PlayerLoop.RunFrame(FrameLength);
     }
