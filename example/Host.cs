@@ -23,8 +23,10 @@ public static class Host
     {
         if (key is ConsoleKeyInfo pressed)
         {
-            // Only a printable character types text: a space does, Enter and the others don't.
-            string text = char.IsControl(pressed.KeyChar) ? "" : pressed.KeyChar.ToString();
+            // As Unity's inputString: a printable character, \b for Backspace and \n for Enter.
+            string text = pressed.Key == ConsoleKey.Backspace ? "\b"
+                : pressed.Key == ConsoleKey.Enter ? "\n"
+                : char.IsControl(pressed.KeyChar) ? "" : pressed.KeyChar.ToString();
             if (keyNames.TryGetValue(pressed.Key, out string name)) Input.Press(name, text);
             else if (text != "") Input.Press(text.ToLowerInvariant(), text);
         }

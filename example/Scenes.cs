@@ -59,7 +59,7 @@ public static class Scenes
         waves.waveData.Add(waves.bossWave);
 
         // The meteor's graph: SetHealth starts the meteor event, TakeDamage takes one off and at
-        // none destroys the meteor and draws a new prompt. Every other event is only printed.
+        // none destroys the meteor. Every other event is only printed.
         Dictionary<GameObject, int> health = new Dictionary<GameObject, int>();
         CustomEvent.listener = (target, name, args) =>
         {
@@ -72,7 +72,6 @@ public static class Scenes
             else if (name == "TakeDamage" && --health[target] <= 0)
             {
                 Object.Destroy(target);
-                typingManager.UpdatePromptDisplay(0);
             }
         };
         return waves;

@@ -46,10 +46,10 @@ public class ScoreTypingManager : MonoBehaviour
             //submit score
             CustomEvent.Trigger(GameObject.FindGameObjectWithTag("GameOver"), "SetScore", playerEntry.text);
         }
-        else
+        else if (!Input.GetKeyDown("backspace") && !Input.GetKeyDown("return"))
         {
             // inputString holds the characters typed this frame, so it can be empty for
-            // non-character keys and nothing is added.
+            // non-character keys and nothing is added; backspace and return never add theirs.
             letterInput = Input.inputString;
             playerEntry.text += letterInput;
         }

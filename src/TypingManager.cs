@@ -1,4 +1,5 @@
 using UnityEngine;
+using System.Collections;
 using System.Collections.Generic;
 using System.IO;
 using TMPro;
@@ -211,25 +212,7 @@ public class TypingManager : MonoBehaviour
                 CustomEvent.Trigger(meteor, "TakeDamage");
 
                 //Check for start of next meteor wave
-                if (meteor != null)
-                {
-                    UpdateMeteorWord();
-                }
-                else
-                {
-                    // No meteor left ends meteor mode; otherwise another one has appeared and
-                    // takes over as the target.
-                    if (GameObject.FindGameObjectWithTag("Meteor") == null)
-                    {
-                        //Disable meteor mode.
-                        isMeteorWave = false;
-                    }
-                    else
-                    {
-                        StartMeteorEvent();
-                    }
-                    
-                }
+                StartCoroutine("CheckMeteorWave");
             }
             else if (isPowerUpLive && textEntry.text == powerUpWord)
             {
@@ -250,6 +233,33 @@ public class TypingManager : MonoBehaviour
                     UpdatePromptDisplay(3);
                 }
             }
+        }
+    }
+
+    //A destroyed meteor is only gone at the end of the frame, so it is checked then
+    public IEnumerator CheckMeteorWave()
+    {
+        yield return new WaitForEndOfFrame();
+
+        if (meteor != null)
+        {
+            UpdateMeteorWord();
+        }
+        else
+        {
+            // No meteor left ends meteor mode; otherwise another one has appeared and
+            // takes over as the target.
+            if (GameObject.FindGameObjectWithTag("Meteor") == null)
+            {
+                //Disable meteor mode and bring back the regular prompt.
+                isMeteorWave = false;
+                UpdatePromptDisplay(0);
+            }
+            else
+            {
+                StartMeteorEvent();
+            }
+            
         }
     }
 

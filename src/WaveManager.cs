@@ -202,7 +202,7 @@ public class WaveManager : MonoBehaviour
 
 
        //If Boss Wave
-        if(currentWaveData.enemyBatches[0].enemies[0] == bossEnemy)
+        if(currentWaveData.enemyBatches[0].enemies.Count > 0 && currentWaveData.enemyBatches[0].enemies[0] == bossEnemy)
         {
             //Spawn BossEnemy
             SpawnMeteor();

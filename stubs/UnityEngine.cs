@@ -42,14 +42,10 @@ namespace UnityEngine
             return clone;
         }
 
+        /// <summary>As in Unity, the object goes at the end of the frame, so until then it is still found.</summary>
         public static void Destroy(Object obj)
         {
-            if (obj is GameObject gameObject)
-            {
-                PlayerLoop.scene.Remove(gameObject);
-                gameObject.components.ForEach(c => c.destroyed = true);
-            }
-            obj.destroyed = true;
+            PlayerLoop.destroying.Add(obj);
         }
     }
 
@@ -61,6 +57,7 @@ namespace UnityEngine
         internal static readonly List<GameObject> scene = new List<GameObject>();
         static readonly HashSet<MonoBehaviour> started = new HashSet<MonoBehaviour>();
         internal static readonly List<Coroutine> coroutines = new List<Coroutine>();
+        internal static readonly List<Object> destroying = new List<Object>();
 
         /// <summary>Empties the scene and sets the clock, the input and the event listener back.</summary>
         public static void Reset()
@@ -68,6 +65,7 @@ namespace UnityEngine
             scene.Clear();
             started.Clear();
             coroutines.Clear();
+            destroying.Clear();
             Time.time = 0;
             Time.deltaTime = 0;
             Input.Press(null, "");
@@ -85,7 +83,8 @@ namespace UnityEngine
 
         /// <summary>
         /// Runs one frame: Start on each behaviour not yet started, then every Update, then the
-        /// coroutines that are done waiting. The key set with Input.Press counts for this frame only.
+        /// coroutines that are done waiting, then the destroys, then the coroutines waiting for the
+        /// end of the frame. The key set with Input.Press counts for this frame only.
         /// </summary>
         public static void RunFrame(float deltaTime)
         {
@@ -105,6 +104,23 @@ namespace UnityEngine
             foreach (Coroutine coroutine in waiting)
             {
                 if (coroutine.owner == null || (coroutine.IsDone() && !coroutine.Step()))
+                {
+                    coroutines.Remove(coroutine);
+                }
+            }
+            foreach (Object obj in destroying)
+            {
+                if (obj is GameObject gameObject)
+                {
+                    scene.Remove(gameObject);
+                    gameObject.components.ForEach(c => c.destroyed = true);
+                }
+                obj.destroyed = true;
+            }
+            destroying.Clear();
+            foreach (Coroutine coroutine in coroutines.Where(c => c.endOfFrame).ToList())
+            {
+                if (coroutine.owner == null || !coroutine.Step())
                 {
                     coroutines.Remove(coroutine);
                 }
@@ -203,6 +219,7 @@ namespace UnityEngine
         readonly IEnumerator routine;
         float resumeAt;
         Func<bool> until;
+        internal bool endOfFrame;
 
         internal Coroutine(MonoBehaviour owner, IEnumerator routine)
         {
@@ -210,7 +227,7 @@ namespace UnityEngine
             this.routine = routine;
         }
 
-        internal bool IsDone() => Time.time >= resumeAt && (until == null || until());
+        internal bool IsDone() => !endOfFrame && Time.time >= resumeAt && (until == null || until());
 
         /// <summary>Runs up to the next yield; false once the routine has ended.</summary>
         internal bool Step()
@@ -218,6 +235,7 @@ namespace UnityEngine
             if (!routine.MoveNext()) return false;
             resumeAt = routine.Current is WaitForSeconds wait ? Time.time + wait.seconds : 0;
             until = (routine.Current as WaitUntil)?.predicate;
+            endOfFrame = routine.Current is WaitForEndOfFrame;
             return true;
         }
     }
@@ -230,6 +248,10 @@ namespace UnityEngine
         {
             this.seconds = seconds;
         }
+    }
+
+    public sealed class WaitForEndOfFrame : YieldInstruction
+    {
     }
 
     public sealed class WaitUntil

@@ -9,13 +9,13 @@ public class ScoresTests : SceneTest
         Scenes.Scores();
         Frames(1);
 
-        Type("a\n");
+        Type("\ba\n");
         Assert.DoesNotContain(Lines, line => line.Contains("SetScore"));
 
         Type("bc\b\n");
         Assert.Contains("[NameEntry] text \"abc\"", Lines);
         Assert.Contains("[GameOver] event SetScore(\"ab\")", Lines);
-        Assert.Equal(6, Lines.Count(line => line == "[NameEntry] sound typingSound"));
+        Assert.Equal(7, Lines.Count(line => line == "[NameEntry] sound typingSound"));
     }
 
     [Fact]
