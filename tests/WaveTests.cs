@@ -90,7 +90,8 @@ public class WaveTests : SceneTest
         Assert.Null(GameObject.FindGameObjectWithTag("Meteor"));
         Assert.False(typingManager.isMeteorWave);
         Assert.Contains(Text("LetterPrompt"), File.ReadAllLines("Words.txt"));
-        // As a generated boss wave leaves them, from 2 to 4: wave 3's batches get no enemies.
+        // Four lower, as a generated boss wave leaves them: 2..4 becomes -2..0, so wave 3's batches
+        // get no enemies.
         waves.minRandEnemyPerBatch -= 4;
         waves.maxRandEnemyPerBatch -= 4;
         RunUntil(() => Lines.Contains("[WaveUI] event WaveUpdate(4, False)"));
